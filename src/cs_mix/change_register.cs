@@ -124,8 +124,8 @@ namespace cs_mix
                     nudByte1.Enabled = false;
                     nudByte2.Enabled = false;
                     nudByte2.Value = 0;
-                    nudByte3.Value = 0;
-                    nudByte4.Value = 0;
+                    nudByte3.Value = mix_register.get_byte_3();
+                    nudByte4.Value = mix_register.get_byte_4();
                     nudSingleNumber.Maximum = class_mix.get_mem_size() - 1;
                 }
                 int value = mix_register.get_value();

@@ -800,6 +800,7 @@ namespace cs_mix
 				        reg = new register_mix();
 			        }
 			        if (is_field_correct(l, r) == 1) {
+				        set_mem_value_tmp.copy_value(memory_opcode[address]);
 				        if (l == 0) {
 					        if (r >= 0) {
 						        set_mem_value_tmp.set_sign_value(reg.get_sign());
@@ -900,6 +901,10 @@ namespace cs_mix
         {
 	        int ret = 1;	// if carry
 
+	        if (value < 0) {	// carry from the magnitude; set_value keeps the sign and the low 30 bits
+		        value = -value;
+		        ret = 0;
+	        }
 	        if ((value & CARRY_MASK_INCLUDE) > 0) {
 		        set_carry();
 	        } else {
@@ -1093,6 +1098,7 @@ namespace cs_mix
 				        get_X().set_value(get_int_num1);
 			        }
 		        } else if (f == 1) {
+			        i_sign_temp = -i_sign_temp;
 			        if (opcode == 48) {
 				        get_int_num1 = A.get_value();
 				        get_int_num1 += i_sign_temp;
