@@ -63,6 +63,7 @@ namespace cs_mix
             int index = register.get_byte_2();
             string name = "";
             string field = "";
+            string field_lr = string.Format("({0}:{1})", class_mix.get_field_l(f), class_mix.get_field_r(f));
 
             if (c == 0)
             {
@@ -71,7 +72,7 @@ namespace cs_mix
             else if (c >= 1 && c <= 4)
             {
                 name = new string[] { "ADD", "SUB", "MUL", "DIV" }[c - 1];
-                field = string.Format("({0}:{1})", class_mix.get_field_l(f), class_mix.get_field_r(f));
+                field = field_lr;
             }
             else if (c == 5 && f <= 2)
             {
@@ -104,7 +105,7 @@ namespace cs_mix
                 {
                     name = (c == 32) ? "STJ" : "STZ";
                 }
-                field = string.Format("({0}:{1})", class_mix.get_field_l(f), class_mix.get_field_r(f));
+                field = field_lr;
             }
             else if (c == 39 && f <= 9)
             {
@@ -121,7 +122,7 @@ namespace cs_mix
             else if (c >= 56 && c <= 63)
             {
                 name = "CMP" + register_names[c - 56];
-                field = string.Format("({0}:{1})", class_mix.get_field_l(f), class_mix.get_field_r(f));
+                field = field_lr;
             }
             if (name == "")
             {

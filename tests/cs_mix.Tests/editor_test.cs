@@ -5,18 +5,13 @@ namespace cs_mix.Tests
 {
     public class editor_test : ui_test
     {
-        static Form open(string name)
-        {
-            return ui.open_form(name);
-        }
-
         [Fact]
         public void a_middle_click_on_a_byte_picks_a_mix_character()
         {
             ui.mouse("tbxRegA", MouseButtons.Left);
             ui.answer(dialog => dialog.Close());
-            ui.run(() => ui.mouse(ui.field<Control>(open("change_register"), "nudByte0"), MouseButtons.Middle));
-            Assert.Equal(0, ui.run(() => ui.field<NumericUpDown>(open("change_register"), "nudByte0").Value));
+            ui.run(() => ui.mouse(ui.field<Control>(ui.open_form("change_register"), "nudByte0"), MouseButtons.Middle));
+            Assert.Equal(0, ui.run(() => ui.field<NumericUpDown>(ui.open_form("change_register"), "nudByte0").Value));
 
             ui.answer(dialog =>
             {
@@ -26,10 +21,10 @@ namespace cs_mix.Tests
                 chars.SelectedIndex = 20;
                 ui.press(dialog, "Ok");
             });
-            ui.run(() => ui.mouse(ui.field<Control>(open("change_register"), "nudByte0"), MouseButtons.Middle));
+            ui.run(() => ui.mouse(ui.field<Control>(ui.open_form("change_register"), "nudByte0"), MouseButtons.Middle));
             ui.run(() =>
             {
-                Form editor = open("change_register");
+                Form editor = ui.open_form("change_register");
                 Assert.Equal(20, ui.field<NumericUpDown>(editor, "nudByte0").Value);
                 Assert.Equal("Σ", ui.field<Label>(editor, "lblCharsHint").Text.Substring(0, 1));
                 ui.press(editor, "Ok");
@@ -46,7 +41,7 @@ namespace cs_mix.Tests
             ui.click("showOpcodeEditorToolStripMenuItemExitOpcodeEditor");
             ui.run(() =>
             {
-                Form editor = open("change_opcode");
+                Form editor = ui.open_form("change_opcode");
                 Assert.Equal("NOP 0", ui.field<Label>(editor, "lblOpcodeStr").Text);
                 ui.field<NumericUpDown>(editor, "nudAddress").Value = 2000;
                 ui.field<NumericUpDown>(editor, "nudIndex").Value = 1;
@@ -58,7 +53,7 @@ namespace cs_mix.Tests
             Assert.Equal(" - 31 16 01 03 08", ui.memory(9));
 
             ui.mouse("lbxMemOpcode", MouseButtons.Middle);
-            Assert.Equal(2000, ui.run(() => ui.field<NumericUpDown>(open("change_opcode"), "nudAddress").Value));
+            Assert.Equal(2000, ui.run(() => ui.field<NumericUpDown>(ui.open_form("change_opcode"), "nudAddress").Value));
         }
 
         [Theory]

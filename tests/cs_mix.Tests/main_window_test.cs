@@ -21,6 +21,11 @@ namespace cs_mix.Tests
             return path;
         }
 
+        static string status()
+        {
+            return ui.run(() => ui.field<ToolStripStatusLabel>(ui.form, "tsblblMain").Text);
+        }
+
         // waits for what the window shows after a paint, or for the run thread's end
         static void wait_for(Func<bool> shown)
         {
@@ -45,7 +50,7 @@ namespace cs_mix.Tests
             }
             Assert.Equal(4000, ui.run(() => ui.field<ListBox>(ui.form, "lbxMemOpcode").Items.Count));
             Assert.True(ui.run(() => ui.field<TextBox>(ui.form, "tbxConsole").Visible));
-            Assert.Equal("state: HALT; error: NO ERROR", ui.run(() => ui.field<ToolStripStatusLabel>(ui.form, "tsblblMain").Text));
+            Assert.Equal("state: HALT; error: NO ERROR", status());
         }
 
         [Fact]
@@ -103,7 +108,7 @@ namespace cs_mix.Tests
             Assert.True(greyed);
             wait_for(() => ui.run(() => ui.field<Button>(ui.form, "btnRun").Enabled));
             wait_for(() => ui.text("tbxRegA") == " + 00 00 00 00 05");
-            Assert.Equal("state: HALT; error: NO ERROR", ui.run(() => ui.field<ToolStripStatusLabel>(ui.form, "tsblblMain").Text));
+            Assert.Equal("state: HALT; error: NO ERROR", status());
             Assert.Equal(1, ui.run(() => ui.field<ListBox>(ui.form, "lbxMemOpcode").SelectedIndex));
         }
 
@@ -131,7 +136,7 @@ namespace cs_mix.Tests
             Assert.Equal(1, ui.run(() => ui.mix.get_PC().get_value()));
             wait_for(() => ui.text("tbxRegA") == " + 00 00 00 00 05");
             ui.click("traceToolStripMenuItemRunTrace");
-            Assert.Equal("state: HALT; error: NO ERROR", ui.run(() => ui.field<ToolStripStatusLabel>(ui.form, "tsblblMain").Text));
+            Assert.Equal("state: HALT; error: NO ERROR", status());
             ui.click("traceToolStripMenuItemRunTrace");
             Assert.Equal(1, ui.run(() => ui.mix.get_PC().get_value()));
             Assert.Equal(5, ui.run(() => ui.mix.get_A().get_value()));
@@ -155,14 +160,13 @@ namespace cs_mix.Tests
                 Assert.Equal("0", ui.text("tbxFlagLess"));
                 Assert.Equal(" + 00 00 00 00 00", ui.memory(7));
                 Assert.Equal(0, ui.run(() => ui.mix.get_PC().get_value()));
-                Assert.Equal("state: HALT; error: NO ERROR", ui.run(() => ui.field<ToolStripStatusLabel>(ui.form, "tsblblMain").Text));
+                Assert.Equal("state: HALT; error: NO ERROR", status());
             }
         }
 
         [Fact]
         public void state_menu_changes_the_status_line()
         {
-            Func<string> status = () => ui.run(() => ui.field<ToolStripStatusLabel>(ui.form, "tsblblMain").Text);
             ui.click("resetStateToolStripMenuItemStateRun");
             Assert.Equal("state: RUN; error: NO ERROR", status());
             ui.put(0, ui.word(5, 3));
