@@ -126,7 +126,7 @@ namespace cs_mix
                     nudByte2.Value = 0;
                     nudByte3.Value = mix_register.get_byte_3();
                     nudByte4.Value = mix_register.get_byte_4();
-                    nudSingleNumber.Maximum = class_mix.get_mem_size() - 1;
+                    nudSingleNumber.Maximum = (1 << 12) - 1;
                 }
                 int value = mix_register.get_value();
                 if (value < 0)

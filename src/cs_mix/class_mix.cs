@@ -1025,7 +1025,7 @@ namespace cs_mix
 					        } else {
 						        i_sign_temp = 0;
 					        }
-					        if ((l_temp & CARRY_MASK_INCLUDE) > 0) {
+					        if (l_temp > CARRY_MASK_EXLUDE) {
 						        set_carry();
 					        } else {
 						        ia = A.get_sign();

@@ -94,6 +94,12 @@ namespace cs_mix.Tests
             Assert.Equal(1 << 20, value(m => m.get_A()));
             Assert.Equal(3, value(m => m.get_X()));
             Assert.Equal(0, ui.run(() => ui.mix.get_carry()));
+            ui.put(102, number(2));
+            ui.put(103, number(5));
+            run(ui.word(15, 5, 103), ui.word(4, 5, 102), ui.word(5, 2));
+            Assert.Equal(1, ui.run(() => ui.mix.get_carry()));
+            Assert.Equal(1 << 20, value(m => m.get_A()));
+            Assert.Equal(5, value(m => m.get_X()));
         }
 
         [Fact]

@@ -225,6 +225,17 @@ namespace cs_mix.Tests
             });
             Assert.Equal(71, ui.run(() => ui.mix.get_I1().get_value()));
             Assert.Equal(" + 00 00 00 01 07", ui.text("tbxRegI1"));
+
+            ui.run(() => ui.mix.get_I1().set_value(4032));
+            ui.mouse("tbxRegI1", MouseButtons.Left);
+            ui.run(() =>
+            {
+                Form editor = ui.open_form("change_register");
+                Assert.Equal(63, ui.field<NumericUpDown>(editor, "nudByte3").Value);
+                Assert.Equal(4032, ui.field<NumericUpDown>(editor, "nudSingleNumber").Value);
+                ui.press(editor, "Ok");
+            });
+            Assert.Equal(4032, ui.run(() => ui.mix.get_I1().get_value()));
         }
 
         [Fact]
