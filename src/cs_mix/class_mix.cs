@@ -988,7 +988,7 @@ namespace cs_mix
 				        } else {
 					        i_sign_temp = 0;
 				        }
-				        set_carry_from_value(l_reg);
+				        set_carry_from_value(l_reg >> 30);
 				        l_temp = (l_reg & (~CARRY_MASK_EXLUDE)) >> 30;
 				        l_temp &= CARRY_MASK_EXLUDE;
 				        l_reg &= CARRY_MASK_EXLUDE;
@@ -1502,7 +1502,7 @@ namespace cs_mix
 	        i = get_num_from_mix_char_num(mix_chars_1.get_byte_4());
 	        l_num = l_num + i;
 
-	        if ((l_num & CARRY_MASK_INCLUDE) == CARRY_MASK_INCLUDE) {
+	        if (l_num > CARRY_MASK_EXLUDE) {
 		        return_code = 1;
 		        l_num &= CARRY_MASK_EXLUDE;
 	        }

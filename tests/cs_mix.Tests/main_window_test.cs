@@ -308,10 +308,20 @@ namespace cs_mix.Tests
             Assert.Equal(24000, new FileInfo(path).Length);
             Assert.True(ui.run(() => ui.form.Visible && !ui.form.IsDisposed));
 
+            // the second window closes while a program prints in a loop: the run ends with it
             fmMain second = ui.run(() => { fmMain other = new fmMain(); other.Show(); return other; });
+            Thread run = ui.run(() =>
+            {
+                ui.field<class_mix>(second, "mix_pc").set_memory_opcode(0, ui.word(37, 18, 100));
+                ui.field<class_mix>(second, "mix_pc").set_memory_opcode(1, ui.word(39));
+                ui.field<ToolStripMenuItem>(second, "resetStateToolStripMenuItemStateRun").PerformClick();
+                ui.field<Button>(second, "btnRun").PerformClick();
+                return ui.field<Thread>(second, "run_tread");
+            });
             ui.answer(ui.button("No"), ui.button("Yes"));
             ui.run(() => ui.field<ToolStripMenuItem>(second, "exitToolStripMenuItemFileExit").PerformClick());
             Assert.True(ui.run(() => second.IsDisposed));
+            Assert.False(run.IsAlive);
         }
     }
 }

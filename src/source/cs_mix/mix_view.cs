@@ -580,6 +580,14 @@ namespace cs_mix {
                 }
                 if (this.promt_to_quit() == 1) {
                     //no cancel
+                    //a run halts and its thread ends first: it waits on this window
+                    Thread run = this.run_tread;
+                    if (run != null) {
+                        this.haltStateToolStripMenuItem_Click(sender, e);
+                        while (run.IsAlive) {
+                            Application.DoEvents();
+                        }
+                    }
                 } else {
                     e.Cancel = true;
                 }
