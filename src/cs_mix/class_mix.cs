@@ -988,8 +988,8 @@ namespace cs_mix
 				        } else {
 					        i_sign_temp = 0;
 				        }
-				        set_carry_from_value(l_reg >> 30);
 				        l_temp = (l_reg & (~CARRY_MASK_EXLUDE)) >> 30;
+				        set_carry_from_value(l_temp);
 				        l_temp &= CARRY_MASK_EXLUDE;
 				        l_reg &= CARRY_MASK_EXLUDE;
 				        A.set_value((int)l_reg);

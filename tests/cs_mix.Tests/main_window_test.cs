@@ -312,8 +312,9 @@ namespace cs_mix.Tests
             fmMain second = ui.run(() => { fmMain other = new fmMain(); other.Show(); return other; });
             Thread run = ui.run(() =>
             {
-                ui.field<class_mix>(second, "mix_pc").set_memory_opcode(0, ui.word(37, 18, 100));
-                ui.field<class_mix>(second, "mix_pc").set_memory_opcode(1, ui.word(39));
+                class_mix machine = ui.field<class_mix>(second, "mix_pc");
+                machine.set_memory_opcode(0, ui.word(37, 18, 100));
+                machine.set_memory_opcode(1, ui.word(39));
                 ui.field<ToolStripMenuItem>(second, "resetStateToolStripMenuItemStateRun").PerformClick();
                 ui.field<Button>(second, "btnRun").PerformClick();
                 return ui.field<Thread>(second, "run_tread");
