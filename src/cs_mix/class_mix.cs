@@ -510,7 +510,7 @@ namespace cs_mix
 
         public static int get_address_field(register_mix opcode)
         {
-	        int ret = ((opcode.get_byte_0() & 0x3F) << 6) | (opcode.get_byte_1() & 0x3F);
+	        int ret = ((opcode.get_byte_0() & register_mix.REGISTER_BYTE_MASK) << register_mix.REGISTER_SHIFT) | (opcode.get_byte_1() & register_mix.REGISTER_BYTE_MASK);
 	        return ret;
         }
 
@@ -693,7 +693,7 @@ namespace cs_mix
         {
 	        register_mix reg = null;
 	        register_mix get_mem_value_tmp = new register_mix();
-	        int ret = 1;
+	        int ret = OPCODE_TYPE_LOAD;
 	        int opcode = get_opcode(in_opcode);
 	        int f = get_sub_code(in_opcode);
 	        int l = get_field_l(f);
@@ -762,7 +762,7 @@ namespace cs_mix
 
         public int execute_opcode_save(register_mix in_opcode)
         {
-	        int ret = 2;
+	        int ret = OPCODE_TYPE_SAVE;
 	        int opcode = get_opcode(in_opcode);
 	        int f = get_sub_code(in_opcode);
 	        int l = get_field_l(f);
@@ -915,7 +915,7 @@ namespace cs_mix
 
         public int execute_opcode_math(register_mix in_opcode)
         {
-	        int ret = 4;
+	        int ret = OPCODE_TYPE_MATH;
 	        int opcode = get_opcode(in_opcode);
 	        int f = get_sub_code(in_opcode);
 	        int l = get_field_l(f);
@@ -1169,7 +1169,7 @@ namespace cs_mix
 
         public int execute_opcode_addr(register_mix in_opcode)
         {
-	        int ret = 8;
+	        int ret = OPCODE_TYPE_ADDR;
 	        int opcode = get_opcode(in_opcode);
 	        int f = get_sub_code(in_opcode);
 	        get_field_l(f);
@@ -1211,7 +1211,7 @@ namespace cs_mix
 
         public int execute_opcode_cmp(register_mix in_opcode)
         {
-	        int ret = 16;
+	        int ret = OPCODE_TYPE_CMP;
 	        int opcode = get_opcode(in_opcode);
 	        int f = get_sub_code(in_opcode);
 	        int address, addr_reg_value;
@@ -1253,7 +1253,7 @@ namespace cs_mix
 				        error = ERROR_UNKNOW_OPCODE;
 				        ret = 0;
 			        }
-			        if (ret == 16) {
+			        if (ret == OPCODE_TYPE_CMP) {
 				        reg = get_opcode_value(reg, l, r);
 				        addr_reg_value = reg.get_value();
 				        if (addr_reg_value > address) {

@@ -169,7 +169,7 @@ namespace cs_mix {
 
         private void btnTrace_Click(object sender, System.EventArgs e) {
             if (this.mix_pc != null) {
-                this.mix_pc.set_state(0);
+                this.mix_pc.set_state(class_mix.MIX_STATE_RUN);
                 this.mix_pc.trace();
             }
         }
@@ -239,7 +239,7 @@ namespace cs_mix {
 
         private void btnRun_Click(object sender, System.EventArgs e) {
             if (this.mix_pc != null) {
-                if (this.mix_pc.get_state() == 0) {
+                if (this.mix_pc.get_state() == class_mix.MIX_STATE_RUN) {
                     this.disable_control();
                     ThreadStart run_mix = new ThreadStart(this.mix_pc.run);
                     this.run_tread = new Thread(run_mix);
@@ -320,7 +320,7 @@ namespace cs_mix {
 
         private void resetStateToolStripMenuItem_Click(object sender, System.EventArgs e) {
             if (this.mix_pc != null) {
-                this.mix_pc.set_state(0);
+                this.mix_pc.set_state(class_mix.MIX_STATE_RUN);
                 this.update_view();
             }
         }
@@ -334,7 +334,7 @@ namespace cs_mix {
 
         private void haltStateToolStripMenuItem_Click(object sender, System.EventArgs e) {
             if (this.mix_pc != null) {
-                this.mix_pc.set_state(2);
+                this.mix_pc.set_state(class_mix.MIX_STATE_HLT);
                 this.update_view();
             }
         }
