@@ -1172,8 +1172,6 @@ namespace cs_mix
 	        int ret = OPCODE_TYPE_ADDR;
 	        int opcode = get_opcode(in_opcode);
 	        int f = get_sub_code(in_opcode);
-	        get_field_l(f);
-	        get_field_r(f);
 	        int address = get_address(in_opcode);
 
 	        if (error != ERROR_NO_ERROR) {

@@ -560,16 +560,16 @@ namespace cs_mix {
         }
 
         public int promt_save() {
-            int quit = 0;
+            int save = 0;
 
             if (MessageBox.Show(this, "save program?", "question",
                                 MessageBoxButtons.YesNo,
                                 MessageBoxIcon.Question,
                                 MessageBoxDefaultButton.Button1) ==
                 DialogResult.Yes) {
-                quit = 1;
+                save = 1;
             }
-            return quit;
+            return save;
         }
 
         private void fmMain_FormClosing(Object sender,
